@@ -310,13 +310,13 @@ public class CustomFontRenderer : MonoBehaviour {
 				{
                     int xSource = x + fc.x;
                     // Descriptor y counts down from the top while texture rows count up; with
-                    // scaleH 256 and glyph y 10, row 0 reads source row 246.
-                    int ySource = fontCommon.scaleH - (fc.y + y);
+                    // scaleH 256 and glyph y 10, row 0 reads source row 245.
+                    int ySource = fontCommon.scaleH - (fc.y + y) - 1;
                     Color tmpColor = tmpSource.GetPixel(xSource, ySource);
                     
                     int xDest = (int)tmpOrigin.x + x + fc.xOffset;
                     // The same flip is applied to the destination, measured from lineHeight.
-                    int yDest = fontCommon.lineHeight-((int)tmpOrigin.y + y + fc.yOffset);
+                    int yDest = fontCommon.lineHeight-((int)tmpOrigin.y + y + fc.yOffset) - 1;
 
                     tmpTexture.SetPixel(xDest, yDest, tmpColor);
 				}

@@ -14,14 +14,14 @@ public class ManageNucleus : MonoBehaviour {
 	public int neutronCount = 0;
 	public int electronCount = 0;
 
-	public ChemistryElements.Element myElement
+	public ChemisrtyElements.Element myElement
 	{get{
 			if(protonCount ==0){
 				return(null);
 			}
 			// The element is looked up by proton count; with no protons there is no element, so
 			// this returns null.
-			return ChemistryElements.elementLookup[protonCount];
+			return ChemisrtyElements.elementLookup[protonCount];
 		}}
 	public int atomicWeight
 	{get{

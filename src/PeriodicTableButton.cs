@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// A single periodic table cell. AtomicNumber is set per button and must be a key of
-/// ChemistryElements.elementLookup.
+/// ChemisrtyElements.elementLookup.
 /// </summary>
 public class PeriodicTableButton : MonoBehaviour 
 {
@@ -34,7 +34,7 @@ public class PeriodicTableButton : MonoBehaviour
 		_kManageAtom.AtomicNumber = AtomicNumber;
 		// A number missing from the lookup throws here, after the atom has already been given the
 		// new number.
-		ChemistryElements.Element e = ChemistryElements.elementLookup[AtomicNumber];
+		ChemisrtyElements.Element e = ChemisrtyElements.elementLookup[AtomicNumber];
 		_uiAtomicWeight.text = "" + e.atomicWeight;
 		_uiAtomicNumber.text = "" + AtomicNumber;
 		_uiAtomicName.text = e.elementName;

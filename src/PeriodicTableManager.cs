@@ -95,5 +95,6 @@ public class PeriodicTableManager : MonoBehaviour
 	
 	public void LockTable( bool bLock )
 	{
+		_gOverlay.SetActive( bLock );
 	}
 }

@@ -310,9 +310,7 @@ public class PeriodicTableNGUI : MonoBehaviour {
 			TweenTrends.from = new Vector3(-115, 257, 0);
 		}
 		TweenTrends.ResetToBeginning();
-		// This sets the delay of TweenGroups, not TweenTrends, so the delay of the trends tween is
-		// left as it was.
-		TweenGroups.delay = 0;
+		TweenTrends.delay = 0;
 		TweenTrends.PlayForward();
 		trendsIn = !trendsIn;
 	}

@@ -261,5 +261,6 @@ public class QuantumManager : MonoBehaviour
 
 	public void LockButtons( bool bLock )
 	{
+		_gOverlay.SetActive( bLock );
 	}
 }

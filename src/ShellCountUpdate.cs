@@ -10,7 +10,6 @@ public class ShellCountUpdate : MonoBehaviour
 	private ManageElectrons _kElectronManager;
 	private UILabel _uiShellLabel;
 	private int _iCount;
-	private bool done;
 	private QuantumManager _kQuantumManager;
 	
 	/// <summary>
@@ -41,16 +40,11 @@ public class ShellCountUpdate : MonoBehaviour
 	/// </summary>
 	void Update()
 	{
-		// After the first change is seen, the label and buttons are never updated again from here.
-		if( done == true )
-			return;
-
 		if ( _kElectronManager.GetShellCount( ShellNumber ) != _iCount )
 		{
 			_iCount = _kElectronManager.GetShellCount( ShellNumber );
 			_uiShellLabel.text = "" + _iCount;
 			_kQuantumManager.RefreshButtons();
-			done = true;
 		}
 	}
 }
