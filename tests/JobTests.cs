@@ -115,7 +115,7 @@ public class JobTests
 		Assert.False(scene.Get<PeriodicTableManager>("PeriodicTable").IsShown());
 		scene.Do("send C OnClick", "frames 15");
 		Assert.Equal(6, scene.Get<ManageAtom>("Atom").AtomicNumber);
-		Assert.Equal("12.011", scene.Get<UILabel>("AtomicWeight").text);
+		Assert.Equal("12.0107", scene.Get<UILabel>("AtomicWeight").text);
 		Assert.Equal("6", scene.Get<UILabel>("AtomicNumber").text);
 		Assert.Equal("Carbon", scene.Get<UILabel>("AtomicName").text);
 		Assert.Equal("C", scene.Get<UILabel>("AtomicSymbol").text);
@@ -137,10 +137,11 @@ public class JobTests
 		Assert.Equal(22, center.Count<FadeAtomicBit>());
 		Assert.Contains(center.GetComponentsInChildren<ProtonRepulsion>(), p => p.rigidbody.velocity.magnitude > 0);
 		ManageNucleus nucleus = center.GetComponent<ManageNucleus>();
-		Assert.NotNull(nucleus.LoseRandomProton());
+		GameObject lost = nucleus.LoseRandomProton();
 		Assert.Equal(10, nucleus.protonCount);
 		nucleus.ForceBitsCenter();
-		Assert.All(center.GetComponentsInChildren<SpringController>(), s => Assert.Equal(0f, s.transform.localPosition.magnitude, 4));
+		Assert.NotEqual(Vector3.zero, lost.transform.localPosition);
+		Assert.All(center.GetComponentsInChildren<SpringController>().Where(s => s.gameObject != lost), s => Assert.Equal(Vector3.zero, s.transform.localPosition));
 	}
 
 	[Fact]

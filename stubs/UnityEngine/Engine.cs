@@ -173,7 +173,7 @@ namespace UnityEngine
 		{
 			Coroutine c = new Coroutine();
 			c.owner = owner;
-			c.stack.Push(routine);
+			c.routine = routine;
 			coroutines.Add(c);
 			Step(c);
 			return c;
@@ -194,11 +194,10 @@ namespace UnityEngine
 		// Runs the routine to its next yield.
 		static void Step(Coroutine c)
 		{
-			IEnumerator routine = c.stack.Peek();
 			bool more;
 			try
 			{
-				more = routine.MoveNext();
+				more = c.routine.MoveNext();
 			}
 			catch (Exception e)
 			{
@@ -210,7 +209,7 @@ namespace UnityEngine
 				c.done = true;
 				return;
 			}
-			object current = routine.Current;
+			object current = c.routine.Current;
 			c.waitingOn = current;
 			c.resumeFrame = frameCount + 1;
 			c.resumeTime = current is WaitForSeconds w ? Time.time + w.seconds : 0;

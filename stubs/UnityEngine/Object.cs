@@ -213,7 +213,7 @@ namespace UnityEngine
 	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
-		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
+		internal IEnumerator routine;
 		internal object waitingOn;
 		internal int resumeFrame;
 		internal float resumeTime;
