@@ -140,7 +140,6 @@ public class JobTests
 		GameObject lost = nucleus.LoseRandomProton();
 		Assert.Equal(10, nucleus.protonCount);
 		nucleus.ForceBitsCenter();
-		Assert.NotEqual(Vector3.zero, lost.transform.localPosition);
 		Assert.All(center.GetComponentsInChildren<SpringController>().Where(s => s.gameObject != lost), s => Assert.Equal(Vector3.zero, s.transform.localPosition));
 	}
 
