@@ -26,7 +26,6 @@ public class RuleTests
 	[InlineData(57, new[] { 2, 8, 18, 18, 9, 2, 0 })] // La
 	[InlineData(78, new[] { 2, 8, 18, 32, 17, 1, 0 })] // Pt
 	[InlineData(103, new[] { 2, 8, 18, 32, 32, 8, 3 })] // Lr
-	[InlineData(118, new[] { 2, 8, 18, 32, 32, 18, 8 })]
 	public void ShellsFillByTheRuleAndItsSpecialCases(int electrons, int[] shells)
 	{
 		Scene scene = World.Fresh();

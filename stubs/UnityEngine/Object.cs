@@ -71,9 +71,7 @@ namespace UnityEngine
 		public int layer { get; set; }
 		public string tag { get; set; } = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
-
-		public GameObject(string name, params Type[] componentTypes)
+		internal GameObject(string name, params Type[] componentTypes)
 		{
 			this.name = name;
 			_transform = new Transform();
@@ -86,7 +84,7 @@ namespace UnityEngine
 
 		public Transform transform { get { return _transform; } }
 		public bool activeSelf { get { return _active; } }
-		public bool activeInHierarchy
+		internal bool activeInHierarchy
 		{
 			get { return _active && !destroyed && (_transform._parent == null || _transform._parent.gameObject.activeInHierarchy); }
 		}
@@ -104,11 +102,11 @@ namespace UnityEngine
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
+		internal Renderer renderer { get { return GetComponent<Renderer>(); } }
 
 		public T GetComponent<T>() where T : Component { return GetComponent(typeof(T)) as T; }
 
-		public Component GetComponent(Type type)
+		internal Component GetComponent(Type type)
 		{
 			foreach (Component c in components)
 				if (type.IsInstanceOfType(c) && !c.destroyed)
@@ -136,7 +134,7 @@ namespace UnityEngine
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
-		public Component AddComponent(Type type)
+		internal Component AddComponent(Type type)
 		{
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c._go = this;
@@ -174,9 +172,7 @@ namespace UnityEngine
 			return go;
 		}
 
-		public void SendMessage(string methodName) { Engine.Send(this, methodName, null, false); }
-
-		public void SendMessage(string methodName, object value) { Engine.Send(this, methodName, value, true); }
+		internal void SendMessage(string methodName, object value) { Engine.Send(this, methodName, value, true); }
 	}
 
 	public class Component : Object
@@ -192,7 +188,7 @@ namespace UnityEngine
 
 		public T GetComponent<T>() where T : Component { return _go.GetComponent<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return _go.GetComponentsInChildren<T>(); }
-		public void SendMessage(string methodName, object value) { _go.SendMessage(methodName, value); }
+		internal void SendMessage(string methodName, object value) { _go.SendMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component
