@@ -94,16 +94,16 @@ public static class Program
 	// the type the receiving method takes.
 	static void Send(GameObject go, string message, string arg)
 	{
-		if (arg == null)
+		object value = arg;
+		if (arg != null)
 		{
-			if (!Engine.Send(go, message, null, false))
-				Console.WriteLine("no receiver for " + message + " on " + go.name + (go.activeInHierarchy ? "" : " (inactive)"));
-			return;
+			MethodInfo target = go.components.OfType<MonoBehaviour>().Select(c => Engine.FindMethod(c.GetType(), message))
+				.FirstOrDefault(m => m != null && m.GetParameters().Length == 1);
+			if (target != null)
+				value = Convert(arg, target.GetParameters()[0].ParameterType);
 		}
-		MethodInfo target = go.GetComponentsInChildren<MonoBehaviour>().Where(c => c.gameObject == go)
-			.SelectMany(c => c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-			.FirstOrDefault(m => m.Name == message && m.GetParameters().Length == 1);
-		go.SendMessage(message, target == null ? arg : Convert(arg, target.GetParameters()[0].ParameterType));
+		if (!Engine.Send(go, message, value, arg != null))
+			Console.WriteLine("no receiver for " + message + " on " + go.name + (go.activeInHierarchy ? "" : " (inactive)"));
 	}
 
 	static void Set(GameObject go, string member, string value)

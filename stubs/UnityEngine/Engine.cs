@@ -113,7 +113,7 @@ namespace UnityEngine
 
 		static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
 
-		static MethodInfo FindMethod(Type type, string name)
+		internal static MethodInfo FindMethod(Type type, string name)
 		{
 			string key = type.FullName + "." + name;
 			MethodInfo found;

@@ -53,7 +53,7 @@ namespace UnityEngine
 
 		public static Object FindObjectOfType(Type type)
 		{
-			foreach (GameObject go in Engine.objects.ToArray())
+			foreach (GameObject go in Engine.objects)
 				if (go.activeInHierarchy)
 					foreach (Component c in go.components)
 						if (type.IsInstanceOfType(c) && !c.destroyed)

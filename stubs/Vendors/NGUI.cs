@@ -70,9 +70,11 @@ public class UIToggle : MonoBehaviour
 			_value = value;
 			if (value && group != 0)
 				foreach (GameObject go in Engine.objects.ToArray())
-					foreach (UIToggle other in go.GetComponentsInChildren<UIToggle>())
-						if (other != this && other.group == group && other.gameObject == go)
-							other.value = false;
+				{
+					UIToggle other = go.GetComponent<UIToggle>();
+					if (other != null && other != this && other.group == group)
+						other.value = false;
+				}
 			EventDelegate.Execute(onChange);
 		}
 	}

@@ -25,9 +25,9 @@ public class iTween : MonoBehaviour
 	// A new tween of a kind replaces the one of that kind already running on the target.
 	static iTween Launch(GameObject target, Hashtable args, Kind kind)
 	{
-		foreach (iTween running in target.GetComponentsInChildren<iTween>())
-			if (running.gameObject == target && running.kind == kind)
-				Destroy(running);
+		foreach (Component running in target.components)
+			if (running is iTween old && old.kind == kind)
+				Destroy(old);
 		iTween tween = target.AddComponent<iTween>();
 		tween.kind = kind;
 		tween.time = args.ContainsKey("time") ? System.Convert.ToSingle(args["time"]) : 1f;
