@@ -37,10 +37,11 @@ public class Scene
 			Engine.Frame(Step);
 	}
 
-	// Any object by name, inactive ones included; the first one built wins.
+	// Any object by name, inactive ones included; an active one wins, then the first one built.
 	public GameObject Get(string name)
 	{
-		return Engine.objects.FirstOrDefault(go => go.name == name);
+		return Engine.objects.FirstOrDefault(go => go.name == name && go.activeInHierarchy)
+			?? Engine.objects.FirstOrDefault(go => go.name == name);
 	}
 
 	public T Get<T>(string name) where T : Component

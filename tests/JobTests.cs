@@ -136,9 +136,17 @@ public class JobTests
 		scene.Frames(10);
 		Assert.Equal(22, center.Count<FadeAtomicBit>());
 		Assert.Contains(center.GetComponentsInChildren<ProtonRepulsion>(), p => p.rigidbody.velocity.magnitude > 0);
+		// Back to carbon: the released particles go, the rest keep opaque materials of their own.
+		scene.Do("send C OnClick", "frames " + World.Seconds(1.5f));
 		ManageNucleus nucleus = center.GetComponent<ManageNucleus>();
+		Material[] kept = center.GetComponentsInChildren<FadeAtomicBit>().Select(b => b.renderer.sharedMaterial).ToArray();
+		Assert.Equal(12, kept.Length);
+		Assert.All(kept, m => Assert.True(m != null && m.color.a == 1f));
+		Assert.Equal(14, kept.Append(nucleus.protonPrefab.renderer.sharedMaterial).Append(nucleus.neutronPrefab.renderer.sharedMaterial).Distinct().Count());
+		Assert.Equal(Color.red, nucleus.protonPrefab.renderer.sharedMaterial.color);
+		Assert.Equal(Color.blue, nucleus.neutronPrefab.renderer.sharedMaterial.color);
 		GameObject lost = nucleus.LoseRandomProton();
-		Assert.Equal(10, nucleus.protonCount);
+		Assert.Equal(5, nucleus.protonCount);
 		nucleus.ForceBitsCenter();
 		Assert.All(center.GetComponentsInChildren<SpringController>().Where(s => s.gameObject != lost), s => Assert.Equal(Vector3.zero, s.transform.localPosition));
 	}
@@ -153,6 +161,8 @@ public class JobTests
 		Assert.Equal(8f * 0.2f, (scene.Get("s3").transform.position - axis.position).magnitude, 2);
 		Assert.Equal(90f, scene.Get("Orbit4").transform.localEulerAngles.x, 1);
 		Assert.Equal(0f, scene.Get<UISprite>("Orbit4").color.a, 3);
+		// Fewer electrons than element 118: the occupied slots stay opaque, the others fade.
+		Assert.Equal(new[] { 1f, 1f, 0f, 0f }, new[] { "s1", "s3", "s4", "p3x" }.Select(n => scene.Get<MeshRenderer>(n).sharedMaterial.color.a));
 		scene.Do("send Og OnClick", "frames " + World.Seconds(2f));
 		Assert.Equal(0f, scene.Get("Orbit4").transform.localEulerAngles.x, 1);
 		Assert.Equal(0.1f, scene.Get<UISprite>("Orbit4").color.a, 3);

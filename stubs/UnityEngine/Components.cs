@@ -95,7 +95,7 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		internal Material sharedMaterial;
-		bool instanced;
+		internal bool instanced;
 
 		public bool enabled { get; set; } = true;
 

@@ -259,6 +259,9 @@ namespace UnityEngine
 						if ((f.IsPublic || engineType) && t != typeof(MonoBehaviour))
 							f.SetValue(copy, f.GetValue(c));
 				}
+				// A clone's renderer starts on the original's material as a shared one.
+				if (copy is Renderer renderer)
+					renderer.instanced = false;
 				go.components.Add(copy);
 				if (copy is MonoBehaviour mb)
 					behaviours.Add(mb);
