@@ -240,7 +240,7 @@ public GameObject ElectronSPrefab;
             _kSpecialCases.Add(61, 8);
             _kSpecialCases.Add(62, 8);
             _kSpecialCases.Add(63, 8);
-            _kSpecialCases.Add(64, 8);
+            _kSpecialCases.Add(64, 9);
             _kSpecialCases.Add(65, 8);
             _kSpecialCases.Add(66, 8);
             _kSpecialCases.Add(67, 8);
@@ -456,7 +456,7 @@ public GameObject ElectronSPrefab;
 
         for (int i = iCount; i < Capacity; i++)
         {
-            Vector3 position = _gElectrons[i].transform.localPosition + 20.0f * Random.insideUnitSphere;
+            Vector3 position = _gElectrons[i].transform.position + 20.0f * Random.insideUnitSphere;
 
             iTween.MoveTo(_gElectrons[i], iTween.Hash("position", position, "time", 1.5f));
             iTween.FadeTo(_gElectrons[i], iTween.Hash("alpha", 0f, "time", 0.8f));

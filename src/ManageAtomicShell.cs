@@ -84,6 +84,9 @@ public class ManageAtomicShell : MonoBehaviour
 		// Use this for initialization
 		void Start () {
 				myNucleus = transform.parent.GetComponent <ManageNucleus>();
+				if (myNucleus == null) {
+						return;
+				}
 				MeshRenderer mr = GetComponent <MeshRenderer>();
 				myMat = mr.material;
 				
@@ -155,7 +158,8 @@ public class ManageAtomicShell : MonoBehaviour
 						_antomicNumber = myNucleus.protonCount;
 						
 						myTex.SetPixels (clearPixels);
-						myMat.SetTexture ("_mainTexure", myTex);
+						myTex.Apply ();
+						myMat.SetTexture ("_mainTexture", myTex);
 				}
 		}
 

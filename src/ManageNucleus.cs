@@ -85,7 +85,7 @@ public class ManageNucleus : MonoBehaviour {
 		}else if(neutronCount < _neutrons.Count){
 			// Removal, unlike adding, catches up to the count within a single frame.
 			while(_neutrons.Count > neutronCount){
-				GameObject okToDelete = _neutrons[Random.Range(0,_neutrons.Count-1)];
+				GameObject okToDelete = _neutrons[Random.Range(0,_neutrons.Count)];
 				// Taken out of the list first, so it no longer counts toward the total or pushes
 				// other protons.
 				_neutrons.Remove(okToDelete);
@@ -121,7 +121,7 @@ public class ManageNucleus : MonoBehaviour {
 
 		}else if(protonCount < _protons.Count){
 			while(_protons.Count > protonCount){
-				GameObject okToDelete = _protons[Random.Range(0,_protons.Count-1)];
+				GameObject okToDelete = _protons[Random.Range(0,_protons.Count)];
 				_protons.Remove(okToDelete);
 
 				SpringController sc = okToDelete.GetComponent<SpringController>();

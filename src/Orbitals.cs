@@ -107,9 +107,9 @@ public class Orbitals : MonoBehaviour {
 			if ((speck._myWavelength*speck._myWavelength) < threshold)
 				continue;
 
-			// Specks already hold world positions from CalculateCloud, so this applies the
-			// transform a second time. The cross-section test runs on that result.
-			Vector3 pos = transform.TransformPoint(speck._myPosition);
+			// Specks already hold world positions from CalculateCloud, so they are used as they
+			// are. The cross-section test runs on them.
+			Vector3 pos = speck._myPosition;
 			// A cross-section keeps only the half with coordinate at or below 0 on the chosen
 			// axis. The setters make sure at most one axis is active.
 			if (_crossSectionX && pos.x > 0){

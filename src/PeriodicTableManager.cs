@@ -47,6 +47,9 @@ public class PeriodicTableManager : MonoBehaviour
 	/// </summary>
 	IEnumerator DoHide()
 	{
+		// The flag changes before the delay, so a table click within 0.5 s still brings the atom
+		// back.
+		_bCurrentlyShow = false;
 		yield return new WaitForSeconds( 0.5f );
 		
 		MeshRenderer[] MRs = _gAtom.GetComponentsInChildren<MeshRenderer>();
@@ -60,10 +63,6 @@ public class PeriodicTableManager : MonoBehaviour
 		{
 			uis.enabled = false;			
 		}
-		
-		// The flag changes only after the delay. A second click within 0.5 s can therefore start
-		// another coroutine.
-		_bCurrentlyShow = false;
 	}
 	
 	private void AtomSandbox_PeriodicTable_ButtonClicked(Notification n)
@@ -76,6 +75,7 @@ public class PeriodicTableManager : MonoBehaviour
 	
 	IEnumerator DoShow()
 	{
+		_bCurrentlyShow = true;
 		yield return new WaitForSeconds(0.5f);
 		
 		MeshRenderer[] MRs = _gAtom.GetComponentsInChildren<MeshRenderer>();
@@ -89,8 +89,6 @@ public class PeriodicTableManager : MonoBehaviour
 		{
 			uis.enabled = true;			
 		}
-		
-		_bCurrentlyShow = true;
 	}
 	
 	public void LockTable( bool bLock )

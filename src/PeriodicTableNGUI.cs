@@ -58,12 +58,16 @@ public class PeriodicTableNGUI : MonoBehaviour {
 	
 	void Update() {
 		
-		// Update reads managePeriodicTable without a null check, so it runs into a null reference
-		// during the frames that Start is still searching.
-		if(managePeriodicTable.mouserOverBlock != null) {
+		// Nothing is shown during the frames that Start is still searching for managePeriodicTable.
+		if(managePeriodicTable == null) {
+			return;
+		}
+		
+		// A percent below zero marks a block that has no value for the current trend, so the
+		// indicator is hidden for it.
+		if(managePeriodicTable.mouserOverBlock != null && managePeriodicTable.mouserOverBlock.percent >= 0) {
 			Indicator.gameObject.SetActive(true);
-			// Maps percent 0..1 to local y -250..254; for example, 0.5 gives 2. A block with
-			// percent -1 gives -754, which is below the gradient.
+			// Maps percent 0..1 to local y -250..254; for example, 0.5 gives 2.
 			float yPos = -250.0f + (managePeriodicTable.mouserOverBlock.percent * 504.0f);
 			Vector3 v = Indicator.transform.localPosition;
 			Indicator.transform.localPosition = new Vector3(v.x, yPos, v.z);
@@ -85,11 +89,10 @@ public class PeriodicTableNGUI : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// These are static, so the in or out state is shared by every instance and lasts for as long
-	/// as the scene does.
+	/// The in or out state belongs to this panel, so it starts over each time the scene loads.
 	/// </summary>
-	static bool groupsIn = false;
-	static bool trendsIn = false;
+	bool groupsIn = false;
+	bool trendsIn = false;
 	
 	/// <summary>
 	/// A check mark is hidden by making it clear rather than turning it off, so the sprite stays

@@ -35,11 +35,13 @@ public class ShellCountUpdate : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Until Start finishes its waits, _kElectronManager is null, so this throws if Update runs
-	/// first.
+	/// Does nothing until Start finishes its waits and has found the electron manager.
 	/// </summary>
 	void Update()
 	{
+		if ( _kElectronManager == null )
+			return;
+
 		if ( _kElectronManager.GetShellCount( ShellNumber ) != _iCount )
 		{
 			_iCount = _kElectronManager.GetShellCount( ShellNumber );

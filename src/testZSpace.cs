@@ -44,10 +44,10 @@ public class testZSpace : MonoBehaviour {
 		Vector3 convertedSpacePos = Vector3.zero;
 		// Multiple by scale is the same thing as dividing unscaled, but accounts
 		// for cases where vs == 0.  It also removes the need for a temporary.
-		convertedSpacePos.x = normalizedViewportPos.x / vs;
-		// Y is scaled by the aspect ratio and both axes are divided by the viewer scale; with
-		// aspect 1.5, vs 2 and y 0.4 the result is 0.3.
-		convertedSpacePos.y = aspect * normalizedViewportPos.y / vs;
+		convertedSpacePos.x = normalizedViewportPos.x * vs;
+		// Y is scaled by the aspect ratio and both axes are multiplied by the viewer scale; with
+		// aspect 1.5, vs 2 and y 0.4 the result is 1.2.
+		convertedSpacePos.y = aspect * normalizedViewportPos.y * vs;
 		
 		// Get Transform to camera-space.
 		// Also, we need to change to left-handed.

@@ -79,6 +79,11 @@ public class JobTests
 	public void NguiPanelTogglesChecksAndPlacesTheIndicator()
 	{
 		Scene scene = World.Fresh();
+		// The panel waits for a table manager that is not there yet.
+		scene.Get("PeriodicTable3D").SetActive(false);
+		scene.Frames(2);
+		Assert.DoesNotContain(Engine.errors, e => e.Contains("PeriodicTableNGUI"));
+		scene.Get("PeriodicTable3D").SetActive(true);
 		scene.Do("frames 2", "send AlkaliMetalsButton OnClick");
 		Assert.Equal(Color.clear, scene.Get<UISprite>("AlkaliMetalsCheck").color);
 		scene.Do("send BoilingPointButton OnClick", "hover Carbon", "frames 20");
@@ -171,7 +176,18 @@ public class JobTests
 	[Fact]
 	public void ShellLabelsAndQuantumButtonsFollowEachElement()
 	{
-		Scene scene = World.Loaded();
+		// A label waits for an electron axis that is not there yet.
+		Scene scene = World.Fresh();
+		scene.Frames(1);
+		GameObject axis = scene.Get("ElectronAxis");
+		axis.name = "Later";
+		GameObject label = (GameObject)Object.Instantiate(scene.Get("Shell2Count"));
+		scene.Frames(2);
+		Assert.DoesNotContain(Engine.errors, e => e.Contains("ShellCountUpdate"));
+		axis.name = "ElectronAxis";
+		scene.Do("set Atom ManageAtom.AtomicNumber 6", "frames 3");
+		Assert.Equal("4", label.GetComponent<UILabel>().text);
+		scene = World.Loaded();
 		scene.Do("send C OnClick", "frames 3");
 		Assert.Equal(new[] { "2", "4", "0" }, new[] { 1, 2, 3 }.Select(n => scene.Get<UILabel>("Shell" + n + "Count").text));
 		Assert.True(scene.Get<UIButton>("p2yb").isEnabled);
@@ -216,6 +232,10 @@ public class JobTests
 		ParticleSystem ps = orbitals.particleSystem;
 		int whole = ps.particleCount;
 		Assert.True(whole > 0);
+		// The specks hold world positions already and are drawn where they are.
+		ParticleSystem.Particle[] all = new ParticleSystem.Particle[whole];
+		ps.GetParticles(all);
+		Assert.Equal(orbitals.currentCloud.GetSpecks().Select(s => s._myPosition), all.Select(p => p.position));
 		Assert.Equal(orbitals.currentCloud.scaleSize * 2.5f, orbitals.transform.localScale.x, 3);
 		scene.Do("set OrbitalRef Orbitals.crossSectionX true");
 		ParticleSystem.Particle[] cut = new ParticleSystem.Particle[ps.particleCount];
@@ -317,6 +337,11 @@ public class JobTests
 		Vector3 before = scene.Get("ZSpaceCenter").transform.position;
 		scene.Do("set ApplicationRoot VRController.enableStereoscopic true", "set ZSpaceTest testZSpace.offset 0.5,0.5", "frames 1");
 		Assert.NotEqual(before, scene.Get("ZSpaceCenter").transform.position);
+		// A viewer scale of 0 shrinks any offset to the viewport's origin.
+		scene.Do("set ZSCore ZSCore.viewerScale 0", "frames 1");
+		Vector3 scaled = scene.Get("ZSpaceCenter").transform.position;
+		scene.Do("set ZSCore ZSCore.viewerScale 1", "set ZSpaceTest testZSpace.offset 0,0", "frames 1");
+		Assert.Equal(scene.Get("ZSpaceCenter").transform.position, scaled);
 		scene.Do("key 2");
 		Assert.Equal(RenrelorCommon.ApplicationVariables.HardwarePlatform.zSpace, RenrelorCommon.ApplicationVariables.use.hardwarePlatform);
 		int raised = 0;

@@ -24,6 +24,7 @@ public class RuleTests
 	[InlineData(29, new[] { 2, 8, 18, 1, 0, 0, 0 })]  // Cu: no special case, the formula caps the third shell
 	[InlineData(46, new[] { 2, 8, 18, 18, 0, 0, 0 })] // Pd: no key for 46
 	[InlineData(57, new[] { 2, 8, 18, 18, 9, 2, 0 })] // La
+	[InlineData(64, new[] { 2, 8, 18, 25, 9, 2, 0 })] // Gd
 	[InlineData(78, new[] { 2, 8, 18, 32, 17, 1, 0 })] // Pt
 	[InlineData(103, new[] { 2, 8, 18, 32, 32, 8, 3 })] // Lr
 	public void ShellsFillByTheRuleAndItsSpecialCases(int electrons, int[] shells)
